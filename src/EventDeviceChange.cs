@@ -1,5 +1,11 @@
 namespace TouchDeviceClass {
   /// <summary>
+  /// デバイス検出の変更イベントの情報
+  /// </summary>
+  public class EventDeviceChange : System.EventArgs {
+  }
+
+  /// <summary>
   /// デバイス検出の変更イベント  
   /// </summary>
   /// <param name="sender">イベントの送信先</param>

@@ -11,6 +11,8 @@ namespace TouchDeviceClass
 	{
 		// 状態を判定できたときはtrue
 		public Boolean sucess { get; set; }
+		// true for a device that Windows remembers but whose hardware is not attached
+		public Boolean ghost { get; set; }
 
 
 
@@ -104,6 +106,7 @@ namespace TouchDeviceClass
 			DN_PRIVATE_PROBLEM       = 0x00000100,	// system
 			CM_PROB_PARTIAL_LOG_CONF = 0x00000007,	//不完全なデバイスドライバを意味します。こういうのはうまく動かすことはできません。
 			DN_REMOVABLE            = 0x00000008,	//正常  デバイスドライバーが取り外された状態。この状態では動作しません。
+			CM_PROB_DISABLED        = 0x00000016,	// the device is disabled
 		}
 
 		public NODE_STATE_CR cr { get; set; }
