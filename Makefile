@@ -3,7 +3,15 @@ STUBS = stubs/setupapi/libsetupapi.so stubs/serial/libptyshim.so stubs/serial/to
 HOSTS = LD_LIBRARY_PATH=$(CURDIR)/stubs/setupapi LD_PRELOAD=$(CURDIR)/stubs/serial/libptyshim.so
 
 test: $(STUBS)
+	dotnet build example
 	$(HOSTS) dotnet test tests
+
+# The example on the sample device tree, with a copy of the sample registry values.
+example: $(STUBS)
+	dotnet build example
+	reg=$$(mktemp -d) && cp -r stubs/sample/registry/. $$reg && \
+	MONO_REGISTRY_PATH=$$reg SETUPAPI_TREE=$(CURDIR)/stubs/sample/tree.txt $(HOSTS) mono example/bin/Debug/net48/Example.exe; \
+	status=$$?; rm -rf $$reg; exit $$status
 
 stubs/setupapi/libsetupapi.so: stubs/setupapi/setupapi.c
 	gcc -shared -fPIC -O2 -o $@ $<
@@ -14,4 +22,4 @@ stubs/serial/libptyshim.so: stubs/serial/ptyshim.c
 stubs/serial/touchsim: stubs/serial/touchsim.c
 	gcc -O2 -o $@ $< -lutil
 
-.PHONY: test
+.PHONY: test example
