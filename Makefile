@@ -4,7 +4,7 @@ HOSTS = LD_LIBRARY_PATH=$(CURDIR)/stubs/setupapi LD_PRELOAD=$(CURDIR)/stubs/seri
 
 test: $(STUBS)
 	dotnet build example
-	$(HOSTS) dotnet test tests
+	tmp=$$(mktemp -d) && TMPDIR=$$tmp $(HOSTS) dotnet test tests; status=$$?; rm -rf $$tmp; exit $$status
 
 # The example on the sample device tree, with a copy of the sample registry values.
 example: $(STUBS)

@@ -16,7 +16,7 @@ namespace TouchDeviceClass.Tests
     {
         public const string DeviceKey = @"SYSTEM\CurrentControlSet\services\MultiFunctionDriver\Parameters\Device";
         static readonly string Folder = Path.Combine(Path.GetTempPath(), "touchdeviceclass-tests-" + Guid.NewGuid().ToString("N"));
-        static readonly string Repo = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Hosts).Assembly.Location), "../../../.."));
+        static readonly string Repo = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(new Uri(typeof(Hosts).Assembly.CodeBase).LocalPath), "../../../.."));
         static int links;
 
         static Hosts()
