@@ -1,6 +1,5 @@
 // JOBS 6 to 9 and 12: the rules on the stored settings, the monitor, the driver INF, the TSC-DD
 // switch and the registry access itself.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using TouchDeviceClass.レジストリの情報.入出力ターゲット.レジストリ;

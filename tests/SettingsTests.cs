@@ -1,6 +1,5 @@
 // JOBS 5: each settings group written through TouchDevice or RegistryInfo comes back through a new
 // object made for the same path, and gives its defaults when the device's key holds nothing.
-using TouchDeviceClass.Tests;
 using Xunit;
 
 namespace TouchDeviceClass.Tests
