@@ -23,8 +23,8 @@ namespace TouchDeviceClass.Tests
             notStd = @"USB\VID_0AFA&PID_03E8\5&" + id + "&0&";
         }
 
-        /// <summary>One device of each kind, shaped as Windows shapes the device tree.</summary>
-        void EveryKind()
+        /// <summary>One device of each kind, shaped as Windows shapes the device tree, and any others given.</summary>
+        void EveryKind(params string[] others)
         {
             string composite = @"USB\VID_0AFA&PID_03EC\6&" + id, otherComposite = @"USB\VID_0AFA&PID_03ED\6&" + id;
             Hosts.Tree(new[] {
@@ -45,7 +45,7 @@ namespace TouchDeviceClass.Tests
                 notStd + "1|" + Root + "|USB|Touch Panel|present",
                 notStd + "2|" + Root + "|USB|Touch Panel|not present",
                 notStd + "3|" + Root + "|USB|Touch Panel|disabled",
-            }).ToArray());
+            }).Concat(others).ToArray());
             Hosts.Installed(usbDriver, "oem5.inf");
             Hosts.Settings(usbDriver, "DeviceType", new byte[] { 0 }, "ControllerType", new byte[] { 0 }, "MonitorID", new byte[] { 2 });
             Hosts.Installed(comDriver, "oem5.inf");
@@ -110,9 +110,7 @@ namespace TouchDeviceClass.Tests
         public void GhostListHoldsTheDriversThatAreNotAttached()
         {
             string ghost = @"USB\VID_0AFA&PID_03EC&MI_00\7&" + id + "&0&0009";
-            EveryKind();
-            System.IO.File.AppendAllText(Environment.GetEnvironmentVariable("SETUPAPI_TREE"),
-                ghost + "\t" + @"USB\VID_0AFA&PID_03EC\6&gone" + "\tHIDClass\tUSB Input Device\tnot present\n");
+            EveryKind(ghost + @"|USB\VID_0AFA&PID_03EC\6&gone|HIDClass|USB Input Device|not present");
 
             DeviceClass found = Assert.Single(TouchDeviceListManager.GetDeviceList_ALLGhost(new[] { "VID_0AFA&PID_03EC" }, null));
             Assert.Equal(ghost, found.DeviceInstancePath);

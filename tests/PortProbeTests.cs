@@ -1,7 +1,7 @@
 // JOBS 10 and 11: probing a serial port for a touch controller, against simulated controllers on
 // pseudo-terminals.
-using System.Collections.Generic;
 using System.IO.Ports;
+using System.Linq;
 using Xunit;
 
 namespace TouchDeviceClass.Tests
@@ -14,17 +14,16 @@ namespace TouchDeviceClass.Tests
                 return TouchComPort.GetPort(controller.Port);
         }
 
+        static string Describe(TouchConnectPort port)
+        {
+            return port.controler + " " + port.controlerType + " " + port.baudRate;
+        }
+
         [Fact]
         public void GetPortFindsEachStandardController()
         {
-            var found = new List<string>();
-            foreach (var kind in new[] { "dus", "duv", "dux", "mtr", "mtr2000", "tsc52", "tsc" })
-            {
-                TouchConnectPort port = Probe(kind);
-                found.Add(port.controler + " " + port.controlerType + " " + port.baudRate);
-            }
-            TouchConnectPort slow = Probe("dus", 9600);
-            found.Add(slow.controler + " " + slow.controlerType + " " + slow.baudRate);
+            var found = new[] { "dus", "duv", "dux", "mtr", "mtr2000", "tsc52", "tsc" }.Select(kind => Describe(Probe(kind))).ToList();
+            found.Add(Describe(Probe("dus", 9600)));
             Assert.Equal(new[] { "DUS dus 57600", "DUV duv 57600", "DUX dux 57600", "MTR mtr 57600", "MTR2000 mtr2000 57600",
                 "TSC52 tsc52 9600", "TSC tsc 9600", "DUS dus 9600" }, found.ToArray());
         }
@@ -87,44 +86,35 @@ namespace TouchDeviceClass.Tests
             Assert.True(PortControl.portClose(null));
         }
 
-        static TouchDevice Uninstalled(string port)
+        /// <summary>An uninstalled COM device, made with probing, on the port of a controller of the given kind.</summary>
+        static string ProbeUninstalled(string kind)
         {
-            return new TouchDevice(new DeviceClass
+            using (var controller = new Hosts.Controller(kind))
             {
-                DeviceInstancePath = Hosts.NewPath(@"ACPI\PNP0501\"),
-                DeviceType = DriverInfo.DEVICE_TYPE.COM,
-                FriendlyName = "(" + port + ")",
-            }, ComPortSearch.ComPortSearch_Enable);
+                TouchDevice d = new TouchDevice(new DeviceClass
+                {
+                    DeviceInstancePath = Hosts.NewPath(@"ACPI\PNP0501\"),
+                    DeviceType = DriverInfo.DEVICE_TYPE.COM,
+                    FriendlyName = "(" + controller.Port + ")",
+                }, ComPortSearch.ComPortSearch_Enable);
+                return d.ViewStr_MonitorID + " " + d.InstallComType + " " + d.InstallBaudRate + " " + d.InstallPermission;
+            }
         }
 
         [Fact]
         public void UninstalledComDeviceIsProbedWhenMade()
         {
-            var seen = new List<string>();
-            foreach (var kind in new[] { "mtr2000", "tsc52", "tsc" })
-                using (var controller = new Hosts.Controller(kind))
-                {
-                    TouchDevice d = Uninstalled(controller.Port);
-                    seen.Add(d.ViewStr_MonitorID + " " + d.InstallComType + " " + d.InstallBaudRate + " " + d.InstallPermission);
-                }
+            var seen = new[] { "mtr2000", "tsc52", "tsc" }.Select(ProbeUninstalled).ToList();
             Hosts.Compatibility(true);
             try
             {
-                using (var controller = new Hosts.Controller("tsc"))
-                {
-                    TouchDevice d = Uninstalled(controller.Port);
-                    seen.Add(d.ViewStr_MonitorID + " " + d.InstallComType + " " + d.InstallBaudRate + " " + d.InstallPermission);
-                }
+                seen.Add(ProbeUninstalled("tsc"));
             }
             finally
             {
                 Hosts.Compatibility(false);
             }
-            using (var controller = new Hosts.Controller("mee"))
-            {
-                TouchDevice d = Uninstalled(controller.Port);
-                seen.Add(d.ViewStr_MonitorID + " " + d.InstallComType + " " + d.InstallBaudRate + " " + d.InstallPermission);
-            }
+            seen.Add(ProbeUninstalled("mee"));
             Assert.Equal(new[] { "MTR2000 Controler MTR2000 57600 True", "TSC-52 Controler TSC52 9600 True", "TSC Controler TSC 9600 True",
                 "TSC Controler TSC_DD 9600 True", "Unconnected NONE 0 False" }, seen.ToArray());
         }
