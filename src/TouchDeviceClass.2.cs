@@ -458,7 +458,7 @@ namespace TouchDeviceClass
 
         public static string GetHidDeviceInstacePath(string DeviceInstancePath)
         {
-            List<DeviceClass> devices = TouchDeviceListManager.GetDriver(DeviceInstancePath);
+            List<DeviceClass> devices = TouchDeviceListManager.GetDriver(DeviceInstancePath).Where(t => DeviceInstancePath.Equals(t.DeviceInstancePath)).ToList();
             if (devices.Count() == 0)
             {
                 return string.Empty;

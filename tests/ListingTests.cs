@@ -29,14 +29,14 @@ namespace TouchDeviceClass.Tests
             string composite = @"USB\VID_0AFA&PID_03EC\6&" + id, otherComposite = @"USB\VID_0AFA&PID_03ED\6&" + id;
             Hosts.Tree(new[] {
                 Root + "|||Computer|present",
+                comDriver + "|" + Root + "|HIDClass|Touch Panel Driver|present",
+                @"HID\MULTIFUNCTIONDIGITIZER\9&" + id + "&0&0000|" + comDriver + "|HIDClass|HID-compliant device|present",
                 composite + "|" + Root + "|USB|USB Composite Device|present",
                 usbDriver + "|" + composite + "|HIDClass|USB Input Device|present",
             }.Concat(Enumerable.Range(1, 6).Select(i => @"HID\MULTIFUNCTIONDIGITIZER&COL0" + i + @"\8&" + id + "&0&000" + i + "|" + usbDriver + "|HIDClass|HID-compliant device|present"))
             .Concat(new[] {
                 usbSibling + "|" + composite + "|HIDClass|USB Input Device|present",
                 @"HID\VID_0AFA&PID_03EC&MI_01\8&" + id + "&0&0000|" + usbSibling + "|HIDClass|HID-compliant device|present",
-                comDriver + "|" + Root + "|HIDClass|Touch Panel Driver|present",
-                @"HID\MULTIFUNCTIONDIGITIZER\9&" + id + "&0&0000|" + comDriver + "|HIDClass|HID-compliant device|present",
                 comPort + "|" + Root + "|Ports|Communications Port (COM1)|present",
                 freePort + "|" + Root + "|Ports|Communications Port (COM2)|present",
                 otherComposite + "|" + Root + "|USB|USB Composite Device|present",
@@ -117,7 +117,7 @@ namespace TouchDeviceClass.Tests
             Assert.Equal(DriverInfo.DRIVER_TYPE.INSTALLED, found.DriverType);
             Assert.Equal("(USB)", found.FriendlyName);
 
-            Assert.Equal(new[] { usbDriver, comDriver },
+            Assert.Equal(new[] { comDriver, usbDriver },
                 TouchDeviceListManager.GetDeviceList_ALLNormal(new[] { @"USB\VID_0AFA&PID_03EC&MI_00" }, null).Select(d => d.DeviceInstancePath));
             Assert.Equal(new[] { "(COM1)", "(COM2)" }, TouchDeviceListManager.GetPortList_ALL().Select(p => p.FriendlyName));
             Assert.Equal("(COM7)", TouchDeviceListManager.GetFriendlyName("USB Serial Port (COM7)"));
