@@ -9,14 +9,16 @@
  * state is "present", "not present" or "disabled"; an empty parent (or "-") makes a root device.
  * Blank lines and lines starting with ';' are skipped. The file is read each time a device set is
  * made. A device's DevInst is its line's place among the devices, counted from 1. Class GUIDs are
- * this stand-in's own, made from the class name without case. Only the calls that the library
- * makes are here; strings are 8-bit, as Mono marshals them on Linux.
+ * this stand-in's own, made from the class field without case; a class field "name,tag" puts the
+ * device in another class of the same name, as when two installed classes share a name. Only the
+ * calls that the library makes are here; strings are 8-bit, as Mono marshals them on Linux.
  */
 #include <ctype.h>
 #include <stdint.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <strings.h>
 
 #define DIGCF_PRESENT 0x2
 #define DIGCF_ALLCLASSES 0x4
@@ -43,7 +45,7 @@ typedef struct {
 enum state { PRESENT, NOT_PRESENT, DISABLED };
 
 typedef struct {
-	char *path, *parent, *cls, *name;
+	char *path, *parent, *cls, *key, *name;
 	enum state state;
 } device;
 
@@ -73,6 +75,7 @@ static void free_tree(void)
 		free(tree[i].path);
 		free(tree[i].parent);
 		free(tree[i].cls);
+		free(tree[i].key);
 		free(tree[i].name);
 	}
 	free(tree);
@@ -109,7 +112,9 @@ static int load_tree(void)
 		device *d = &tree[tree_count++];
 		d->path = field(&line);
 		d->parent = field(&line);
-		d->cls = field(&line);
+		d->key = field(&line);
+		d->cls = strdup(d->key);
+		d->cls[strcspn(d->cls, ",")] = '\0';
 		d->name = field(&line);
 		char *state = field(&line);
 		d->state = strcmp(state, "not present") == 0 ? NOT_PRESENT
@@ -147,13 +152,27 @@ static int copy_string(const char *s, char *buf, uint32_t size, uint32_t *requir
 	return 1;
 }
 
+/* The GUID of each class that the name stands for, in the order the tree first shows them; a name
+ * that no device has still gets its own. Too small a list fails, as on Windows. */
 int SetupDiClassGuidsFromName(const char *name, GUID *list, uint32_t size, uint32_t *required)
 {
+	const char *keys[64] = { name };
+	uint32_t count = 0;
+	load_tree();
+	for (int i = 0; i < tree_count && count < 64; i++) {
+		int seen = strcasecmp(tree[i].cls, name) != 0;
+		for (uint32_t k = 0; k < count && !seen; k++)
+			seen = strcasecmp(keys[k], tree[i].key) == 0;
+		if (!seen)
+			keys[count++] = tree[i].key;
+	}
+	count = count ? count : 1;
 	if (required)
-		*required = 1;
-	if (size < 1)
+		*required = count;
+	if (size < count)
 		return 0;
-	class_guid(name, list);
+	for (uint32_t k = 0; k < count; k++)
+		class_guid(keys[k], &list[k]);
 	return 1;
 }
 
@@ -165,7 +184,7 @@ void *SetupDiGetClassDevs(const GUID *guid, const char *enumerator, void *parent
 	set->count = 0;
 	for (int i = 0; i < tree_count; i++) {
 		GUID g;
-		class_guid(tree[i].cls, &g);
+		class_guid(tree[i].key, &g);
 		if (!(flags & DIGCF_ALLCLASSES) && (!guid || memcmp(&g, guid, sizeof g) != 0))
 			continue;
 		if ((flags & DIGCF_PRESENT) && tree[i].state == NOT_PRESENT)
@@ -180,7 +199,7 @@ int SetupDiEnumDeviceInfo(device_set *set, uint32_t index, SP_DEVINFO_DATA *data
 	if (!set || index >= (uint32_t)set->count)
 		return 0;
 	data->DevInst = set->inst[index];
-	class_guid(find(data->DevInst)->cls, &data->ClassGuid);
+	class_guid(find(data->DevInst)->key, &data->ClassGuid);
 	return 1;
 }
 
