@@ -274,7 +274,7 @@ namespace TouchDeviceClass
 				IntPtr hDevInfo = SetupDiGetClassDevs(ref classGuid, IntPtr.Zero, IntPtr.Zero, DIGCF_PRESENT );
 				if (ToInt32(hDevInfo) != INVALID_HANDLE_VALUE)
 				{
-					deviceList = GetDeviceclasses(hDevInfo);
+					deviceList.AddRange(GetDeviceclasses(hDevInfo));
 					SetupDiDestroyDeviceInfoList(hDevInfo);
 				}
 			}
@@ -289,12 +289,13 @@ namespace TouchDeviceClass
 			foreach (Guid guid in GetClassGUIDs(DeviceClass))
 			{
 				Guid classGuid = guid;
-				int digcfAll = addGhostDevice ? DIGCF_ALLCLASSES : DIGCF_PRESENT;
+				// Without DIGCF_PRESENT the set also holds the class's devices that are not attached
+				int digcfAll = addGhostDevice ? 0 : DIGCF_PRESENT;
 
 				IntPtr hDevInfo = SetupDiGetClassDevs(ref classGuid, IntPtr.Zero, IntPtr.Zero, digcfAll);
 				if (ToInt32(hDevInfo) != INVALID_HANDLE_VALUE)
 				{
-					deviceList = GetDeviceclasses(hDevInfo, addGhostDevice);
+					deviceList.AddRange(GetDeviceclasses(hDevInfo, addGhostDevice));
 					SetupDiDestroyDeviceInfoList(hDevInfo);
 				}
 			}
@@ -341,8 +342,8 @@ namespace TouchDeviceClass
 		{
 			uint size = 0;
 			Guid[] guids = new Guid[1];
-			//ここでサイズが必要なサイズも一緒に返ってくるが、気にしないことにする
-			if (SetupDiClassGuidsFromName(className, ref guids[0], 1, out size))
+			//Too small a list fails, but size still tells how many GUIDs the name has
+			if (SetupDiClassGuidsFromName(className, ref guids[0], 1, out size) || 1 < size)
 			{
 				if (1 < size)
 				{

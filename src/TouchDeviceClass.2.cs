@@ -98,7 +98,10 @@ namespace TouchDeviceClass
                 {
                     device.DriverType = DriverInfo.DRIVER_TYPE.INSTALLED;
                     device.FriendlyName = "(USB)";
-                    GhostedDeviceList.Add(device);
+                    if (!GhostedDeviceList.Contains(device))
+                    {
+                        GhostedDeviceList.Add(device);
+                    }
                 }
 
             }
@@ -417,7 +420,7 @@ namespace TouchDeviceClass
         public static string GetComPortDeviceInstancePath(int no)
         {
             IEnumerable<DeviceClass> hoge = from t in TouchDeviceListManager.GetPortList_ALL()
-                                            where int.Parse(Regex.Replace(t.FriendlyName, "[^0-9]", "")) == no
+                                            where Regex.IsMatch(t.FriendlyName, "[0-9]") && int.Parse(Regex.Replace(t.FriendlyName, "[^0-9]", "")) == no
                                             select t;
             if (hoge.Count() == 0)
             {

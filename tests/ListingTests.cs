@@ -110,7 +110,8 @@ namespace TouchDeviceClass.Tests
         public void GhostListHoldsTheDriversThatAreNotAttached()
         {
             string ghost = @"USB\VID_0AFA&PID_03EC&MI_00\7&" + id + "&0&0009";
-            EveryKind(ghost + @"|USB\VID_0AFA&PID_03EC\6&gone|HIDClass|USB Input Device|not present");
+            EveryKind(@"USB\VID_0AFA&PID_03EC\6&gone|" + Root + "|USB|USB Composite Device|not present",
+                ghost + @"|USB\VID_0AFA&PID_03EC\6&gone|HIDClass|USB Input Device|not present");
 
             DeviceClass found = Assert.Single(TouchDeviceListManager.GetDeviceList_ALLGhost(new[] { "VID_0AFA&PID_03EC" }, null));
             Assert.Equal(ghost, found.DeviceInstancePath);
@@ -126,9 +127,23 @@ namespace TouchDeviceClass.Tests
         }
 
         [Fact]
+        public void ClassNamesWithSeveralGuidsKeepTheDevicesOfEach()
+        {
+            string ghost = @"USB\VID_0AFA&PID_03EC&MI_00\7&" + id + "&0&0009";
+            Hosts.Tree(Root + "|||Computer|present",
+                ghost + "|" + Root + "|HIDClass|USB Input Device|not present",
+                comPort + "|" + Root + "|Ports|Communications Port (COM1)|present",
+                freePort + "|" + Root + "|Ports,vendor|Communications Port (COM2)|present",
+                @"ROOT\HIDCLASS\" + id + "9|" + Root + "|HIDClass,vendor|Touch Panel Driver|present");
+
+            Assert.Equal(new[] { "(COM1)", "(COM2)" }, TouchDeviceListManager.GetPortList_ALL().Select(p => p.FriendlyName));
+            Assert.Equal(ghost, Assert.Single(TouchDeviceListManager.GetDeviceList_ALLGhost(new[] { "VID_0AFA&PID_03EC" }, null)).DeviceInstancePath);
+        }
+
+        [Fact]
         public void TouchDeviceClrLooksUpPathsAndPorts()
         {
-            EveryKind();
+            EveryKind(@"ACPI\PNP0401\" + id + "|" + Root + "|Ports|ECP Printer Port (LPT1)|present");
             Assert.Equal(1, TouchDeviceCLR.GetComPortNo(comDriver));
             Assert.Equal(-1, TouchDeviceCLR.GetComPortNo(@"ROOT\HIDCLASS\none"));
             Assert.Equal(comPort, TouchDeviceCLR.GetComPortDeviceInstancePath(1));
