@@ -164,6 +164,8 @@ namespace TouchDeviceClass.Tests
             Assert.Equal("oem42.inf", new DriverInfo(path, DriverInfo.DEVICE_TYPE.COM, true).INF);
             Assert.Equal("", new DriverInfo(path, DriverInfo.DEVICE_TYPE.USB, false).INF);
             Assert.Equal("", new DriverInfo(path).INF);
+            // An installed device whose Enum key is gone has no INF.
+            Assert.Equal("", new DriverInfo(Hosts.NewPath(@"USB\VID_0AFA&PID_03EC&MI_00\7&"), DriverInfo.DEVICE_TYPE.USB, true).INF);
         }
 
         [Fact]
@@ -193,7 +195,7 @@ namespace TouchDeviceClass.Tests
 
             Assert.False(rc.CheckPath());
             Assert.False(rc.Entry());
-            Assert.Null(rc.GetString("Name", "default"));
+            Assert.Equal("default", rc.GetString("Name", "default"));
             Assert.Equal(7, rc.GetINT("Int", 7));
             Assert.Empty(rc.Enumeration());
             Assert.Equal(new[] { "open " + key, "open " + key, "open " + key }, events);
@@ -205,13 +207,16 @@ namespace TouchDeviceClass.Tests
             rc.SetByte("Bytes", new byte[] { 1, 2 });
             rc.SetBoolean("Bool", true);
             rc.SetString("Name", "text\0rest");
+            Assert.True(rc.SetSHORT("Shorts", new short[] { 10, -20 }));
+            Assert.False(rc.SetString("Name", null));
             Assert.True(rc.CheckPath());
             Assert.True(rc.Entry());
             Assert.Equal(new object[] { -5, (ushort)0xabcd, (byte)9, true, "text" },
                 new object[] { rc.GetINT("Int", 0), rc.GetUSHORT("UShort", 0), rc.GetByte("Byte", 0), rc.GetBoolean("Bool", false), rc.GetString("Name", "") });
             Assert.Equal(new byte[] { 1, 2 }, rc.GetByte("Bytes", (byte[])null));
             Assert.Equal(new[] { "done Int", "done UShort", "done Byte", "done Bool", "done Name", "done Bytes" }, events);
-            Assert.Equal(new[] { "Bool", "Byte", "Bytes", "Int", "Name", "UShort" }, rc.Enumeration().OrderBy(n => n));
+            Assert.Equal(new short[] { 10, -20 }, rc.GetSHORT("Shorts", null));
+            Assert.Equal(new[] { "Bool", "Byte", "Bytes", "Int", "Name", "Shorts", "UShort" }, rc.Enumeration().OrderBy(n => n));
 
             rc.Delete("Int");
             Assert.Equal(3, rc.GetINT("Int", 3));

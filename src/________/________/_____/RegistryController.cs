@@ -41,15 +41,14 @@ namespace TouchDeviceClass.レジストリの情報.入出力ターゲット.レ
 			return rt;
 		}
 		public bool SetINT( String Name, int num ){		
-			SetValue( Name, num );
-			return true;
+			return SetValue( Name, num );
 		}
 
 		//--------------------------------------------------------
 		//--------------------------------------------------------
 		//
 		public String GetString( String Name, String Default ){		
-			string str = (string)GetValue( Name, Default );		
+			string str = (string)GetValue( Name, Default ) ?? Default;		
 			if( str != null){
 				int slash = str.IndexOf('\0');
 				if(slash >= 0)
@@ -58,8 +57,7 @@ namespace TouchDeviceClass.レジストリの情報.入出力ターゲット.レ
 			return str;
 		}
 		public bool SetString( String Name, String num ){		
-			SetValue( Name, num );
-			return true;
+			return SetValue( Name, num );
 		}
 		//--------------------------------------------------------
 		//--------------------------------------------------------
@@ -83,27 +81,30 @@ namespace TouchDeviceClass.レジストリの情報.入出力ターゲット.レ
 			a = Convert.ToByte( num & 0xff );
 			b = Convert.ToByte( (num & 0xff00)>>8 );
 			Byte[] dat = new Byte[]{a,b};
-			SetValue( Name, dat );
-			return true;
+			return SetValue( Name, dat );
 		}
 		//--------------------------------------------------------
-		// Int配列
+		// Int配列 (the registry keeps no short arrays: stored as bytes, low byte first)
 		public short[] GetSHORT( String Name, short[] Default){
 			short[] def = Default;
 			try{
-				short[] temp1 = (short[])GetValue( Name, Default );
-				if(temp1 != null) def = temp1;
+				Byte[] temp1 = (Byte[])GetValue( Name, null );
+				if(temp1 != null){
+					def = new short[temp1.Length / 2];
+					Buffer.BlockCopy( temp1, 0, def, 0, def.Length * 2 );}
 			}catch{}
 			return def;
 		}
 		public bool SetSHORT( String Name, short[] dShort){
+			Byte[] dat = new Byte[dShort.Length * 2];
+			Buffer.BlockCopy( dShort, 0, dat, 0, dat.Length );
 			try{
-				if( SetValue( Name, dShort ) )
+				if( SetValue( Name, dat ) )
 					return true;
 				else
 					return false;
 			}catch{}
-			return  SetValue( Name, dShort );
+			return  SetValue( Name, dat );
 		}
 
         //--------------------------------------------------------
@@ -187,11 +188,11 @@ namespace TouchDeviceClass.レジストリの情報.入出力ターゲット.レ
 		//--------------------------------------------------------
 		public bool SetValue( String name, Object value ){
 			try{
-				RegistryKey regist = Registry.LocalMachine.CreateSubKey( RegPath );
-				regist.SetValue( name, value );
-				regist.Close();
+				using( RegistryKey regist = Registry.LocalMachine.CreateSubKey( RegPath ) )
+					regist.SetValue( name, value );
 			}catch{
 				SetError();
+				return false;
 			}
 			return true;
 		}
