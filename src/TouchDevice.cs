@@ -800,7 +800,7 @@ public bool bErrUnknowDevice
                                 // gives NOT_SUPPORT, with break leaving the switch. When nothing
                                 // matches, the empty match makes Remove throw. The catch then
                                 // falls through to the registry value, as does a null Firmware.
-                                double fwVersion = double.Parse(Regex.Match(this.Firmware, @"PROG-([+-]?[0-9]+\.?[0-9]*)").ToString().Remove(0, 5));
+                                double fwVersion = double.Parse(Regex.Match(this.Firmware, @"PROG-([+-]?[0-9]+\.?[0-9]*)").ToString().Remove(0, 5), System.Globalization.CultureInfo.InvariantCulture);
                                 if (1.13 > fwVersion)
                                 {
                                     eReVal = DriverInfo.EEPROM_STATUS.NOT_SUPPORT;

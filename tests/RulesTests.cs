@@ -1,7 +1,9 @@
 // JOBS 6 to 9 and 12: the rules on the stored settings, the monitor, the driver INF, the TSC-DD
 // switch and the registry access itself.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Threading;
 using TouchDeviceClass.レジストリの情報.入出力ターゲット.レジストリ;
 using Xunit;
 
@@ -34,6 +36,19 @@ namespace TouchDeviceClass.Tests
             }
             const DriverInfo.EEPROM_STATUS ok = DriverInfo.EEPROM_STATUS.DATA_OK, no = DriverInfo.EEPROM_STATUS.NOT_SUPPORT;
             Assert.Equal(new[] { ok, ok, ok, no, no, no, ok, ok }, seen.ToArray());
+
+            // The version reads the same where the decimal separator is a comma.
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                d.Firmware = "PROG-1.12";
+                Assert.Equal(no, d.EEPROM);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         [Fact]
