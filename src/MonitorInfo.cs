@@ -83,7 +83,9 @@ namespace TouchDeviceClass {
                 path = @"SYSTEM\CurrentControlSet\Enum\" + Inst + @"\Device Parameters";
                 // A missing key or value throws into the catch below, which yields an empty
                 // string.
-                byte[] edid = (byte[])Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path).GetValue("EDID");
+                byte[] edid;
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(path))
+                    edid = (byte[])key.GetValue("EDID");
 
                 if (edid.Length < 128) {
                     return String.Empty;

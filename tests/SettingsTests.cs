@@ -49,11 +49,11 @@ namespace TouchDeviceClass.Tests
         public void RightClick()
         {
             var d = new TouchDevice(path);
-            Assert.Equal(new object[] { (byte)0, (ushort)300, (ushort)300, false },
+            Assert.Equal(new object[] { (byte)0, (ushort)300, (ushort)5, false },
                 new object[] { d.EnableRightButton, d.PressAndHoldTime, d.PressAndHoldRange, d.MouseEnable });
-            d.EnableRightButton = 3; d.PressAndHoldTime = 800; d.PressAndHoldRange = 5;
+            d.EnableRightButton = 3; d.PressAndHoldTime = 800; d.PressAndHoldRange = 7;
             d = new TouchDevice(path);
-            Assert.Equal(new object[] { (byte)3, (ushort)800, (ushort)5 }, new object[] { d.EnableRightButton, d.PressAndHoldTime, d.PressAndHoldRange });
+            Assert.Equal(new object[] { (byte)3, (ushort)800, (ushort)7 }, new object[] { d.EnableRightButton, d.PressAndHoldTime, d.PressAndHoldRange });
         }
 
         [Fact]

@@ -48,7 +48,7 @@ namespace TouchDeviceClass.レジストリの情報
 		// (3〜255mm デフォルト 約5[mm])
 		//--------------------------------------------------------
 		public ushort PressAndHoldRange	{
-			get{return localDevice.GetUSHORT("PressAndHoldRange", 300);}
+			get{return localDevice.GetUSHORT("PressAndHoldRange", 5);}
 			set{localDevice.SetUSHORT("PressAndHoldRange", value );}
 		}
 
