@@ -79,7 +79,7 @@ namespace TouchDeviceClass
             List<DeviceClass> TotalDeviceList;
             List<DeviceClass> GhostedDeviceList;
             GhostedDeviceList = new List<DeviceClass>();
-            TotalDeviceList = DeviceManagerrapper.GetDeviceClassList(TARGET_CLASS_HID,true);
+            TotalDeviceList = DeviceManagerWrapper.GetDeviceClassList(TARGET_CLASS_HID,true);
 
             foreach (string Target in Targets)
             {
@@ -158,7 +158,7 @@ namespace TouchDeviceClass
                 IEnumerable<DeviceClass> TotalDeviceList;
 
                 //すべての HIDClassのデバイスリストからChildが無い物を排除する
-                TotalDeviceList = LINQ_DELETE_NON_CHILD_DEVICE(DeviceManagerrapper.GetDeviceClassList(TARGET_CLASS_HID));
+                TotalDeviceList = LINQ_DELETE_NON_CHILD_DEVICE(DeviceManagerWrapper.GetDeviceClassList(TARGET_CLASS_HID));
 
                 //資料調査対象のエントリー群をGetDeviceClassListで抽出する
 
@@ -271,7 +271,7 @@ namespace TouchDeviceClass
             try
             {
                 IEnumerable<DeviceClass> TotalDeviceList; //すべての HIDClassのデバイスリスト(Childが無い物は排除する)
-                TotalDeviceList = LINQ_DELETE_NON_CHILD_DEVICE(DeviceManagerrapper.GetDeviceClassList(TARGET_CLASS_HID));
+                TotalDeviceList = LINQ_DELETE_NON_CHILD_DEVICE(DeviceManagerWrapper.GetDeviceClassList(TARGET_CLASS_HID));
 
                 foreach (string Target in Targets)
                 {
@@ -318,7 +318,7 @@ namespace TouchDeviceClass
             try
             {
                 IEnumerable<DeviceClass> TotalDeviceList; //すべての HIDClassのデバイスリスト
-                TotalDeviceList = LINQ_DELETE_NON_PAR_DEVICE(DeviceManagerrapper.GetDeviceAllClassList("USB"));
+                TotalDeviceList = LINQ_DELETE_NON_PAR_DEVICE(DeviceManagerWrapper.GetDeviceAllClassList("USB"));
 
                 foreach (string Target in NotStdTargets)
                 {
@@ -334,7 +334,7 @@ namespace TouchDeviceClass
 
                             device.DriverType = DriverInfo.DRIVER_TYPE.NONE;
                             device.DeviceType = DriverInfo.DEVICE_TYPE.USB;
-                            device.NodeState = DeviceManagerrapper.GetDevNodeStatus(device.DeviceInstance);
+                            device.NodeState = DeviceManagerWrapper.GetDevNodeStatus(device.DeviceInstance);
                             if (device.NodeState.ghost == false && device.NodeState.pb != NodeStateClass.NODE_STATE_PB.CM_PROB_DISABLED)
                             {
                                 DeviceList.Add(device);
@@ -373,7 +373,7 @@ namespace TouchDeviceClass
             {
                 //ポートのデバイスリスト
                 List<DeviceClass> PortList;
-                PortList = DeviceManagerrapper.GetDeviceClassList(TARGET_CLASS_COM);
+                PortList = DeviceManagerWrapper.GetDeviceClassList(TARGET_CLASS_COM);
 
                 const string SERVICE_NAME = @"SYSTEM\CurrentControlSet\services\MultiFunctionDriver\Parameters\Device\";
 

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace TouchDeviceClass
 {
-	internal static class DeviceManagerrapper
+	internal static class DeviceManagerWrapper
 	{
 		private const int ERROR_NO_MORE_ITEMS = 259;
 		private const int MAX_DEVICE_ID_LEN = 200;
