@@ -241,7 +241,7 @@ namespace TouchDeviceClass
 		//BUFFER SIZE
 		private const int BUFFER_SIZE = 1024;
 
-		#region 克鉄靴
+		#region 変換
 		/// <summary>
 		/// IntPtrから数値に変換
 		/// </summary>
@@ -257,7 +257,7 @@ namespace TouchDeviceClass
 		}
 		#endregion
 
-		#region 兀襦距塀
+		#region デバイス一覧取得
 		/// <summary>
 		/// デバイスクラスの機器一覧取得
 		/// </summary>
@@ -290,9 +290,9 @@ namespace TouchDeviceClass
 			{
 				Guid classGuid = guid;
 				// Without DIGCF_PRESENT the set also holds the class's devices that are not attached
-				int digcfAll = addGhostDevice ? 0 : DIGCF_PRESENT;
+				int digcfFlags = addGhostDevice ? 0 : DIGCF_PRESENT;
 
-				IntPtr hDevInfo = SetupDiGetClassDevs(ref classGuid, IntPtr.Zero, IntPtr.Zero, digcfAll);
+				IntPtr hDevInfo = SetupDiGetClassDevs(ref classGuid, IntPtr.Zero, IntPtr.Zero, digcfFlags);
 				if (ToInt32(hDevInfo) != INVALID_HANDLE_VALUE)
 				{
 					deviceList.AddRange(GetDeviceclasses(hDevInfo, addGhostDevice));
@@ -450,10 +450,8 @@ namespace TouchDeviceClass
 		private static String GetRegistryProperty(IntPtr hDevInfo, SP_DEVINFO_DATA spDevInfo, SPDRP tag)
 		{
 			uint regDataType = 0;
-			StringBuilder sb = new StringBuilder(BUFFER_SIZE);
 			uint nSize = 0;
-			IntPtr ptrBuf = new IntPtr();
-			ptrBuf = Marshal.AllocHGlobal(BUFFER_SIZE);
+			IntPtr ptrBuf = Marshal.AllocHGlobal(BUFFER_SIZE);
 
 			//取得
 			string result = "";
@@ -474,18 +472,15 @@ namespace TouchDeviceClass
 		private static string GetDeviceInstancePath(IntPtr hDevInfo, SP_DEVINFO_DATA spDevInfo)
 		{
 			uint nSize = 0;
-			uint bufferSize = BUFFER_SIZE;
 
-			IntPtr ptrBuf = new IntPtr();
-			ptrBuf = Marshal.AllocHGlobal(BUFFER_SIZE);
+			IntPtr ptrBuf = Marshal.AllocHGlobal(BUFFER_SIZE);
 
 			//取得
 			string result = "";
-			if (SetupDiGetDeviceInstanceId(hDevInfo, ref spDevInfo, ptrBuf, bufferSize, out nSize))
+			if (SetupDiGetDeviceInstanceId(hDevInfo, ref spDevInfo, ptrBuf, BUFFER_SIZE, out nSize))
 			{
 				result = Marshal.PtrToStringAuto(ptrBuf);
 			}
-			var error = Marshal.GetLastWin32Error();
 			Marshal.FreeHGlobal(ptrBuf);
 			return result;
 		}
