@@ -54,23 +54,19 @@ namespace TouchDeviceClass
         }
 
         public static List<DeviceClass> GetDriver(string deviceInstancePath){
-            List<DeviceClass> devicies = GetDeviceList_Driver(new string[] { deviceInstancePath });
-            GetDeviceList_COM(devicies);
-            return devicies;
+            List<DeviceClass> devices = GetDeviceList_Driver(new string[] { deviceInstancePath });
+            GetDeviceList_COM(devices);
+            return devices;
         }
 
         public static List<DeviceClass> GetDeviceList_ALLNormal(string[] Targets, string[] NotStdTargets)
         {
-            List<DeviceClass> Devices;
-            Devices = GetDeviceList_Driver(Targets);
-            return Devices;
+            return GetDeviceList_Driver(Targets);
         }
 
         public static List<DeviceClass> GetDeviceList_ALLGhost(string[] Targets, string[] NotStdTargets)
         {
-            List<DeviceClass> GhostList;
-            GhostList = GetDeviceList_DriverGhost(Targets);
-            return GhostList;
+            return GetDeviceList_DriverGhost(Targets);
         }
 
         //デバイスリストの取得(ゴースト)--------------------------------------------------
@@ -216,14 +212,14 @@ namespace TouchDeviceClass
                         else
                         {
                             //親の兄弟に該当する物を探すその中のいずれかのHidの親が同一
-                            IEnumerable<DeviceClass> hoge =
+                            IEnumerable<DeviceClass> siblings =
                                 from t in TotalDeviceList
                                 where driver.DeviceInstancePath != t.DeviceInstancePath && driver.ParentDevices[0].DeviceInstancePath.Equals(t.ParentDevices[0].DeviceInstancePath)
                                 select t;
 
-                            if (hoge.Count() > 0)
+                            if (siblings.Count() > 0)
                             {
-                                driver.SymbolicDevice = hoge.First().ChildDevices[0].DeviceInstancePath + "#{4d1e55b2-f16f-11cf-88cb-001111000030}";
+                                driver.SymbolicDevice = siblings.First().ChildDevices[0].DeviceInstancePath + "#{4d1e55b2-f16f-11cf-88cb-001111000030}";
                                 driver.SymbolicDevice = @"\\?\" + driver.SymbolicDevice.Replace("\\", "#");
                             }
 
@@ -283,15 +279,15 @@ namespace TouchDeviceClass
                         if (!(DriverInfo.DRIVER_TYPE.TSC == deviceType || DriverInfo.DRIVER_TYPE.TSC_DD == deviceType || DriverInfo.DRIVER_TYPE.TSC52 == deviceType))
                         {
                             //親の兄弟に該当する物を探すその中のいずれかのHidの親が同一
-                            IEnumerable<DeviceClass> hoge =
+                            IEnumerable<DeviceClass> siblings =
                                 from t in TotalDeviceList
                                 where device.DeviceInstancePath != t.DeviceInstancePath && device.ParentDevices[0].DeviceInstancePath.Equals(t.ParentDevices[0].DeviceInstancePath)
                                 select t;
 
-                            if (hoge.Count() > 0)
+                            if (siblings.Count() > 0)
                             {
                                 //シンボル検索
-                                device.SymbolicDevice = hoge.First().ChildDevices[0].DeviceInstancePath + "#{4d1e55b2-f16f-11cf-88cb-001111000030}";
+                                device.SymbolicDevice = siblings.First().ChildDevices[0].DeviceInstancePath + "#{4d1e55b2-f16f-11cf-88cb-001111000030}";
                                 device.SymbolicDevice = @"\\?\" + device.SymbolicDevice.Replace("\\", "#");
                             }
                         }
@@ -419,29 +415,29 @@ namespace TouchDeviceClass
     {
         public static string GetComPortDeviceInstancePath(int no)
         {
-            IEnumerable<DeviceClass> hoge = from t in TouchDeviceListManager.GetPortList_ALL()
-                                            where Regex.IsMatch(t.FriendlyName, "[0-9]") && int.Parse(Regex.Replace(t.FriendlyName, "[^0-9]", "")) == no
-                                            select t;
-            if (hoge.Count() == 0)
+            IEnumerable<DeviceClass> ports = from t in TouchDeviceListManager.GetPortList_ALL()
+                                             where Regex.IsMatch(t.FriendlyName, "[0-9]") && int.Parse(Regex.Replace(t.FriendlyName, "[^0-9]", "")) == no
+                                             select t;
+            if (ports.Count() == 0)
             {
                 return string.Empty;
             }
-            return hoge.First().DeviceInstancePath;
+            return ports.First().DeviceInstancePath;
         }
 
         public static int GetComPortNo(string DeviceInstancePath)
         {
             //キャプションの付いていない物から取得した場合を想定する
-            IEnumerable<DeviceClass> hoge = from t in TouchDeviceListManager.GetDriver(DeviceInstancePath)
-                                            where t.DeviceInstancePath.Equals(DeviceInstancePath)
-                                            select t;
-            if (hoge.Count() == 0)
+            IEnumerable<DeviceClass> drivers = from t in TouchDeviceListManager.GetDriver(DeviceInstancePath)
+                                               where t.DeviceInstancePath.Equals(DeviceInstancePath)
+                                               select t;
+            if (drivers.Count() == 0)
             {
                 return -1;
             }
 
             try{ 
-                return int.Parse(Regex.Replace(hoge.First().FriendlyName, "[^0-9]", ""));
+                return int.Parse(Regex.Replace(drivers.First().FriendlyName, "[^0-9]", ""));
             }catch{} 
 
             return -1;
@@ -449,14 +445,14 @@ namespace TouchDeviceClass
 
         public static TouchDevice GetTouchDevice(string DeviceInstancePath)
         {
-            IEnumerable<DeviceClass> hoge = from t in TouchDeviceListManager.GetDriver(DeviceInstancePath)
-                                            where DeviceInstancePath.Equals(t.DeviceInstancePath)
-                                            select t;
-            if (hoge.Count() == 0)
+            IEnumerable<DeviceClass> drivers = from t in TouchDeviceListManager.GetDriver(DeviceInstancePath)
+                                               where DeviceInstancePath.Equals(t.DeviceInstancePath)
+                                               select t;
+            if (drivers.Count() == 0)
             {
                 throw new Exception("デバイスインスタンスパスが不正です");
             }
-            return new TouchDevice(hoge.First()); ;
+            return new TouchDevice(drivers.First());
         }
 
         public static string GetHidDeviceInstacePath(string DeviceInstancePath)
