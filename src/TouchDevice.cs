@@ -36,9 +36,9 @@ namespace TouchDeviceClass
         /// Replaced on every Update. Registry and Monitor are assigned only there, so registry- and
         /// monitor-backed members need Update to have run first.
         /// </summary>
-        private new DriverInfo Driver;
-        private new RegistryInfo Registry;
-        private new MonitorInfo Monitor;
+        private DriverInfo Driver;
+        private RegistryInfo Registry;
+        private MonitorInfo Monitor;
 
         private string _DeviceInstancePath;
         private uint _DeviceInstance;
@@ -504,7 +504,7 @@ namespace TouchDeviceClass
                         break;
                     default:
                         break;
-                };
+                }
             }
             else
                 reVal = this._DeviceType;
@@ -531,7 +531,6 @@ namespace TouchDeviceClass
                     default:
                         break;
                 }
-                ;
                 Registry.DeviceType = val;
             }
             else
@@ -670,16 +669,16 @@ public bool bErrUnknowDevice
         {
             get
             {
-                int reaVal = 0;
+                int reVal = 0;
                 if (_Installed)
                 {
-                    reaVal = (0 != reaVal) ? reaVal : (Registry.CheckPath) ? (0) : (1);
-                    reaVal = (0 != reaVal) ? reaVal : ( 0xff == Registry.DeviceType ) ? (2) : (0);
-                    reaVal = (0 != reaVal) ? reaVal : ( 0xff == Registry.DriverType ) ? (2) : (0);
+                    reVal = (0 != reVal) ? reVal : (Registry.CheckPath) ? (0) : (1);
+                    reVal = (0 != reVal) ? reVal : ( 0xff == Registry.DeviceType ) ? (2) : (0);
+                    reVal = (0 != reVal) ? reVal : ( 0xff == Registry.DriverType ) ? (2) : (0);
                 }
 
-                bRepareUnknowDeviceType = reaVal;
-                return ( 0 == reaVal ) ? false : true;
+                bRepareUnknowDeviceType = reVal;
+                return 0 != reVal;
             }
             set { }
         }
@@ -688,9 +687,9 @@ public bool bErrUnknowDevice
         {
             get
             {
-                int reaVal = 0;
-                bRepareRegistryMismatchType = reaVal;
-                return (0 == reaVal) ? false : true;
+                int reVal = 0;
+                bRepareRegistryMismatchType = reVal;
+                return 0 != reVal;
             }
             set { }
         }
