@@ -47,7 +47,7 @@ namespace TouchDeviceClass.レジストリの情報
         {
             // D3 pads to three digits: 7 gives "Parts007", 1234 gives "Parts1234".
             string tg_path = "Parts" + string.Format("{0:D3}", No);
-            return this.localDevice.GetByte(tg_path, (byte[])null);
+            return this.localDevice.GetByte(tg_path, null);
         }
 
         /// <summary>
@@ -72,15 +72,15 @@ namespace TouchDeviceClass.レジストリの情報
             {
                 // 0xFF is both the default and the unset marker, so a stored 255 also reads as
                 // empty.
-                byte pamelID = this.localDevice.GetByte("PanelID", (byte)0xFF);
+                byte panelID = this.localDevice.GetByte("PanelID", 0xFF);
 
-                if (pamelID == 0xFF)
+                if (panelID == 0xFF)
                 {
                     return string.Empty; 
                 }
 
                 // Decimal text, so a stored 12 gives "12".
-                return pamelID.ToString();
+                return panelID.ToString();
             }
         }
 
