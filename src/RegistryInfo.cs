@@ -324,17 +324,17 @@ namespace TouchDeviceClass
 		public virtual bool EnableJitterFilter
 		{
 			get{ return FilterConfig.EnableJitterFilter; }
-			set{ FilterConfig.EnableJitterFilter = value;; }
+			set{ FilterConfig.EnableJitterFilter = value; }
 		}
 		public virtual ushort JitterFilterX
 		{
 			get{ return FilterConfig.JitterFilterX; }
-			set{ FilterConfig.JitterFilterX = value;; }
+			set{ FilterConfig.JitterFilterX = value; }
 		}
 		public virtual ushort JitterFilterY
 		{
 			get{ return FilterConfig.JitterFilterY; }
-			set{ FilterConfig.JitterFilterY = value;; }
+			set{ FilterConfig.JitterFilterY = value; }
 		}
 	}
 

@@ -2,7 +2,6 @@
 // インストールのオプションキーの値の取得と設定
 //====================================================================
 using sw=TouchDeviceClass.レジストリの情報.入出力ターゲット;
-using w=System.Drawing;
 
 namespace TouchDeviceClass.レジストリの情報
 {

@@ -3,7 +3,6 @@
 //====================================================================
 using System;
 using sw=TouchDeviceClass.レジストリの情報.入出力ターゲット;
-using w=System.Drawing;
 
 namespace TouchDeviceClass.レジストリの情報
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Win32;
-using B=System.BitConverter;
 
 namespace TouchDeviceClass.レジストリの情報.入出力ターゲット.レジストリ
 {
