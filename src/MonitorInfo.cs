@@ -42,16 +42,15 @@ namespace TouchDeviceClass {
                 _InstId = "";
 
                 if (0 < _SymblicLinkName.Length) {
-                    String SymblicLinkName = this._SymblicLinkName;
                     // Parsing starts after a fixed four-character prefix.
                     int s = 4; // この値に合わせてパース
-                    int e = SymblicLinkName.IndexOf(@"#{");
+                    int e = _SymblicLinkName.IndexOf(@"#{");
                     // Example: for "abcdEF#G#{x}", e is 8, giving Substring(4, 4) "EF#G" and then
                     // InstId "EF\G"; with no "#{" the ID runs to the end.
-                    e = (0 < e) ? e : SymblicLinkName.Length;
+                    e = (0 < e) ? e : _SymblicLinkName.Length;
 
                     if (s < e) {
-                        _InstId = SymblicLinkName.Substring(s, e - s).Replace('#', '\\');
+                        _InstId = _SymblicLinkName.Substring(s, e - s).Replace('#', '\\');
                     }
                 }
             }
@@ -73,14 +72,12 @@ namespace TouchDeviceClass {
         /// <param name="Inst"></param>
         /// <returns></returns>
         public String GetEdid_ModelName(String Inst) {
-            String ModelName;
             try {
                 if (0 >= Inst.Length) {
                     return String.Empty;
                 }
 
-                String path;
-                path = @"SYSTEM\CurrentControlSet\Enum\" + Inst + @"\Device Parameters";
+                String path = @"SYSTEM\CurrentControlSet\Enum\" + Inst + @"\Device Parameters";
                 // A missing key or value throws into the catch below, which yields an empty
                 // string.
                 byte[] edid;
@@ -100,12 +97,11 @@ namespace TouchDeviceClass {
                     //  5<=0xfc Monitor名
                     if (0x00 == edid[s + 2] && 0xfc == edid[s + 3] && 0x00 == edid[s + 4]) {
 
-                        byte[] Tmp = new byte[13];
+                        byte[] nameBytes = new byte[13];
                         // The 13 bytes after the 5-byte descriptor header hold the name text.
-                        System.Array.Copy(edid, (s + 5), Tmp, 0, Tmp.Length);
+                        System.Array.Copy(edid, (s + 5), nameBytes, 0, nameBytes.Length);
 
-                        ModelName = Encoding.UTF8.GetString(Tmp).TrimEnd();
-                        return ModelName;
+                        return Encoding.UTF8.GetString(nameBytes).TrimEnd();
                     }
                     s += 18;
                 }
