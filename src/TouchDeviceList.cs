@@ -68,9 +68,9 @@ namespace TouchDeviceClass
 
 
             TouchDevices.Sort(
-                delegate (TouchDevice mca1, TouchDevice mca2)
+                delegate (TouchDevice device1, TouchDevice device2)
                 {
-                    return mca1.Index - mca2.Index;
+                    return device1.Index - device2.Index;
                 }
             );
 
@@ -96,9 +96,9 @@ namespace TouchDeviceClass
             {
                 return null;
             }
-            IEnumerable<TouchDevice> _Temp = TouchDevices.Where(t => t.DeviceInstancePath == DeviceInstancePath);
-            if (_Temp.Count() <= 0) return null;
-            return _Temp.First();
+            IEnumerable<TouchDevice> matches = TouchDevices.Where(t => t.DeviceInstancePath == DeviceInstancePath);
+            if (matches.Count() <= 0) return null;
+            return matches.First();
         }
 
         public IEnumerable<TouchDevice> GetRegistryMismatchList()
@@ -108,8 +108,7 @@ namespace TouchDeviceClass
 
         public void CleareRegistryMismath()
         {
-            IEnumerable<TouchDevice> temp = GetRegistryMismatchList();
-            foreach (TouchDevice item in temp)
+            foreach (TouchDevice item in GetRegistryMismatchList())
             {
                 item.ClearRegistryMismatch();
             }
@@ -122,8 +121,7 @@ namespace TouchDeviceClass
 
         public void CleareUnKnownDevice()
         {
-            IEnumerable<TouchDevice> temp = GetUnKnownDeviceList();
-            foreach (TouchDevice item in temp)
+            foreach (TouchDevice item in GetUnKnownDeviceList())
             {
                 item.ClearUnknowDevice();
             }
