@@ -629,8 +629,6 @@ namespace TouchDeviceClass
 				{
 					NodeState.sucess = true;
 				}
-				NodeState.ghost = NodeStateClass.NODE_STATE_CR.CR_NO_SUCH_DEVINST == NodeState.cr ||
-					NodeStateClass.NODE_STATE_CR.CR_NO_SUCH_VALUE == NodeState.cr;
 			}
 			return NodeState;
 		}

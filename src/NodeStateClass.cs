@@ -12,7 +12,10 @@ namespace TouchDeviceClass
 		// 状態を判定できたときはtrue
 		public Boolean sucess { get; set; }
 		// true for a device that Windows remembers but whose hardware is not attached
-		public Boolean ghost { get; set; }
+		public Boolean ghost
+		{
+			get { return NODE_STATE_CR.CR_NO_SUCH_DEVINST == cr || NODE_STATE_CR.CR_NO_SUCH_VALUE == cr; }
+		}
 
 
 
